@@ -33,8 +33,8 @@ public class GameManager : MonoBehaviour {
     public void AddScore(int enemyScore)
     {
         //獲得したスコアを表示
-        stage = score / 12000 + 1;
         score += enemyScore;
+        stage = score / 12000 + 1;
         // Any score from 60000 to 119999 ends the run by loading scene 1.
         if (score / 60000 == 1)
         {

@@ -40,10 +40,10 @@ public class Player : MonoBehaviour
         // An enemy body or an enemy bolt costs one life and is destroyed on contact.
         if(col.gameObject.tag == "Enemy" || col.gameObject.tag == "EnemyBolt")
         {
-            // Adding 0 refreshes the HUD so the Life line shows the new count.
-            GameManager.instance.AddScore(0);
             Destroy(col.gameObject);
             life = life-1;
+            // Adding 0 refreshes the HUD so the Life line shows the new count.
+            GameManager.instance.AddScore(0);
             // Player reaches 0 lives, so the ship is destroyed and scene 1 loads.
             if (life == 0)
             {

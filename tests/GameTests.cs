@@ -221,7 +221,7 @@ public class GameTests
         SpawnManager.instance.gameObject.SetActive(false);
         GameObject enemyBolt = SpawnManager.instance.EnemyPrefab.GetComponent<Enemy>().LaserPrefab;
         Meet(enemyBolt, Player.instance.gameObject);
-        Assert.Equal(9, Player.instance.getLife());
+        Assert.Equal("Stage 1\nScore 0\nLife 9", Shown("Score"));
         Meet(SpawnManager.instance.LifePrefab, Player.instance.gameObject);
         Assert.Equal("Stage 1\nScore 0\nLife 10", Shown("Score"));
         for (int hit = 0; hit < 10; hit++)
@@ -238,7 +238,7 @@ public class GameTests
         Play();
         File.Delete("PlayerPrefs.txt");
         GameManager.instance.AddScore(12000);
-        Assert.StartsWith("Stage 1\nScore 12000", Shown("Score"));
+        Assert.Equal("Stage 2\nScore 12000\nLife 10", Shown("Score"));
         GameManager.instance.AddScore(48000);
         Run("frames 1");
         Assert.Equal(1, Engine.scene);
