@@ -78,17 +78,17 @@ public static class Program
         buttons.Clear();
         if (scene == 0)
         {
-            GameObject splash = Add("Splash", "Untagged", 0f);
+            GameObject splash = Add("Splash");
             splash.AddComponent<GUITexture>().texture = new Texture { width = 1024, height = 512 };
             splash.AddComponent<SplashScreen>();
         }
         else if (scene == 1)
         {
-            SaveData saveData = Add("SaveData", "Untagged", 0f).AddComponent<SaveData>();
-            saveData.Score = Add("Score", "Untagged", 0f).AddComponent<Text>();
-            saveData.BestScore = Add("BestScore", "Untagged", 0f).AddComponent<Text>();
+            SaveData saveData = Add("SaveData").AddComponent<SaveData>();
+            saveData.Score = Add("Score").AddComponent<Text>();
+            saveData.BestScore = Add("BestScore").AddComponent<Text>();
             saveData.Clear = new GameObject("Clear");
-            buttons["MainSceneStart"] = Add("TitleManager", "Untagged", 0f).AddComponent<TitleManager>().MainSceneStart;
+            buttons["MainSceneStart"] = Add("TitleManager").AddComponent<TitleManager>().MainSceneStart;
         }
         else
         {
@@ -103,17 +103,17 @@ public static class Program
             Enemy enemy = Prefab<Enemy>("Enemy", "Enemy");
             enemy.LaserPrefab = enemyBolt;
 
-            Add("GameManager", "Untagged", 0f).AddComponent<GameManager>().Score = Add("Score", "Untagged", 0f).AddComponent<Text>();
+            Add("GameManager").AddComponent<GameManager>().Score = Add("Score").AddComponent<Text>();
             GameObject player = Add("Player", "Player", -3f);
             player.AddComponent<Collider2D>().radius = 0.3f;
             player.AddComponent<Player>().LaserPrefab = Prefab<BoltMove>("Bolt", "Bolt").gameObject;
-            SpawnManager spawnManager = Add("SpawnManager", "Untagged", 4.5f).AddComponent<SpawnManager>();
+            SpawnManager spawnManager = Add("SpawnManager", y: 4.5f).AddComponent<SpawnManager>();
             spawnManager.EnemyPrefab = enemy.gameObject;
             spawnManager.BossPrefab = boss.gameObject;
             spawnManager.LifePrefab = Prefab<BossLifeMove>("Life", "Life").gameObject;
             spawnManager.PowerPrefab = Prefab<BossLifeMove>("Power", "Power").gameObject;
-            Pause pause = Add("Pause", "Untagged", 0f).AddComponent<Pause>();
-            pause.pauseCanvas = Add("PauseCanvas", "Untagged", 0f).AddComponent<Canvas>();
+            Pause pause = Add("Pause").AddComponent<Pause>();
+            pause.pauseCanvas = Add("PauseCanvas").AddComponent<Canvas>();
             pause.pauseCanvas.enabled = false;
             buttons["PanelOpen"] = pause.PanelOpen;
             buttons["GoMain"] = pause.GoMain;
@@ -121,7 +121,7 @@ public static class Program
         }
     }
 
-    static GameObject Add(string name, string tag, float y)
+    static GameObject Add(string name, string tag = "Untagged", float y = 0f)
     {
         GameObject go = new GameObject(name) { tag = tag };
         go.transform.position = new Vector3(0f, y, 0f);
