@@ -223,18 +223,18 @@ namespace UnityEngine
                 Time.deltaTime = 0.02f;
                 Each("FixedUpdate");
             }
-            GameObject[] live = objects.Where(o => o.activeSelf && o.GetComponent<Collider2D>() != null).ToArray();
+            Collider2D[] live = objects.Where(o => o.activeSelf).Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToArray();
             HashSet<(GameObject, GameObject)> now = new HashSet<(GameObject, GameObject)>();
             for (int i = 0; i < live.Length; i++)
             {
                 for (int j = i + 1; j < live.Length; j++)
                 {
-                    Collider2D a = live[i].GetComponent<Collider2D>(), b = live[j].GetComponent<Collider2D>();
+                    Collider2D a = live[i], b = live[j];
                     float dx = a.transform.position.x - b.transform.position.x, dy = a.transform.position.y - b.transform.position.y;
-                    if (dx * dx + dy * dy < (a.radius + b.radius) * (a.radius + b.radius) && now.Add((live[i], live[j])) && !touching.Contains((live[i], live[j])))
+                    if (dx * dx + dy * dy < (a.radius + b.radius) * (a.radius + b.radius) && now.Add((a.gameObject, b.gameObject)) && !touching.Contains((a.gameObject, b.gameObject)))
                     {
-                        Send(live[i], "OnTriggerEnter2D", b);
-                        Send(live[j], "OnTriggerEnter2D", a);
+                        Send(a.gameObject, "OnTriggerEnter2D", b);
+                        Send(b.gameObject, "OnTriggerEnter2D", a);
                     }
                 }
             }
