@@ -17,10 +17,11 @@ public class SaveData : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
+        if (instance != null)
         {
-            instance = this;
+            Destroy(instance.gameObject);
         }
+        instance = this;
         // The object is kept alive across scene loads, so the title scene can read the last run's
         // score.
         DontDestroyOnLoad(this);
