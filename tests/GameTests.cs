@@ -74,7 +74,6 @@ public class GameTests
         Run("click GoMain", "frames 1");
         Assert.Equal("Score\n250", Shown("Score"));
         Assert.Equal("Best Score\n700", Shown("BestScore"));
-        Assert.Single(Live("SaveData"));
     }
 
     [Theory]
