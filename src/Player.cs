@@ -8,11 +8,11 @@ public class Player : MonoBehaviour
 
     public static Player instance;
 
-    float nowPosition;
+    float startPosition;
     float updatePosition;
 
     bool touch = false;
-    float x;
+    float pointerStartX;
 
     float firstShootDelay = 0.4f;
     float shootDelay = 0.4f;
@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
        
         // The mouse position is used for the world x even after p is replaced by the touch
         // position.
-        Vector3 serif = Camera.main.ScreenToWorldPoint(p);
+        Vector3 pointer = Camera.main.ScreenToWorldPoint(p);
         // Steering happens with exactly one touch on Android, or always on other platforms.
         if(Input.touchCount == 1 || Application.platform != RuntimePlatform.Android)
         {
@@ -91,32 +91,32 @@ public class Player : MonoBehaviour
             // to the pointer.
             if (touch == false)
             {
-                x = serif.x;           
+                pointerStartX = pointer.x;           
                 touch = true;
             }
             // New x is the ship's x at drag start plus the drag distance so far.
-            float k = nowPosition + serif.x - x;
+            float newX = startPosition + pointer.x - pointerStartX;
 
 
             // The ship is clamped to the range -2.5 to 2.5 on the fixed row y = -3.
-            if (k < -2.5f)
+            if (newX < -2.5f)
             {
-                k = -2.5f;
+                newX = -2.5f;
             }
-            if (k > 2.5f)
+            if (newX > 2.5f)
             {
-                k = 2.5f;
+                newX = 2.5f;
             }
-            transform.position = new Vector3(k, -3.0f, 0f);
+            transform.position = new Vector3(newX, -3.0f, 0f);
 
             // EnemyBoltMove reads this value through getPosition to aim.
-            updatePosition = k;
+            updatePosition = newX;
         }
 
         
         else if(Input.touchCount == 0)
         {
-            nowPosition = updatePosition;
+            startPosition = updatePosition;
             touch = false;
         }
         
