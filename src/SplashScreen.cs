@@ -15,16 +15,16 @@ public class SplashScreen : MonoBehaviour {
 		GUITexture image = gameObject.GetComponent<GUITexture>();
 		// The texture aspect is compared with the screen aspect, so the image keeps its
 		// proportions.
-		float rate1 = (float)image.texture.width / image.texture.height;
-		float rate2 = (float)Screen.width / Screen.height;
+		float textureAspect = (float)image.texture.width / image.texture.height;
+		float screenAspect = (float)Screen.width / Screen.height;
 		Vector3 scale = Vector3.one;
 
 		// In landscape the width is scaled by the texture aspect over the screen aspect, and in
 		// portrait the height by the inverse.
 		if (Screen.width >= Screen.height) {
-			scale.x *= rate1 / rate2;
+			scale.x *= textureAspect / screenAspect;
 		} else {
-			scale.y *= rate2 / rate1;
+			scale.y *= screenAspect / textureAspect;
 		}
 
 		transform.localScale = scale;
