@@ -8,7 +8,7 @@ public class GameManager : MonoBehaviour {
 
     int stage = 1;
     int score;
-    int lastScore;
+    int bestScore;
 
     public static GameManager instance;
 
@@ -23,7 +23,7 @@ public class GameManager : MonoBehaviour {
         Score.text = "Stage 1\nScore 0\nLife 10";
 
         //最高スコアを取得
-        lastScore = SaveData.instance.getBestScore();
+        bestScore = SaveData.instance.getBestScore();
   
     }
 
@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour {
     {
         SaveData.instance.setScore(score);
        
-        if (score > lastScore)
+        if (score > bestScore)
         {
             
             SaveData.instance.setBestScore(score);
