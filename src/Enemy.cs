@@ -19,9 +19,8 @@ public class Enemy : MonoBehaviour
 
     void Start()
     {
-        int l_score = GameManager.instance.getScore();
         // Life grows by one every 12000 points: 0 to 11999 gives 1 hit, 12000 gives 2.
-        life = (l_score/12000) + 1;
+        life = (GameManager.instance.getScore()/12000) + 1;
     }
 
     void FixedUpdate()
