@@ -1,5 +1,5 @@
 // Stand-in for the engine, which these machines lack: only the members that src/ and Program.cs
-// call, with the plain behaviour that ../shared/design.md lists. Engine is the host's frame loop.
+// call, with their plainest behaviour. Engine is the host's frame loop.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,9 +29,9 @@ namespace UnityEngine
             copy.transform.position = position;
             foreach (Component c in original.components)
             {
-                Component k = (Component)c.MemberwiseClone();
-                k.gameObject = copy;
-                copy.components.Add(k);
+                Component clone = (Component)c.MemberwiseClone();
+                clone.gameObject = copy;
+                copy.components.Add(clone);
             }
             Engine.objects.Add(copy);
             Engine.Send(copy, "Awake");
